@@ -30,6 +30,7 @@ public static class Program {
 
 	// One command, then its frames; returns what is printed.
 	public static string Command (string line) {
+		Engine.LoadNext();
 		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		float F (int i) => float.Parse(w[i], CultureInfo.InvariantCulture);
 		int frames = 1;
@@ -59,12 +60,14 @@ public static class Program {
 		string s = $"scene {Engine.scene}, time {Time.time:F2}" + (Engine.next == null ? "" : ", loading " + Engine.next);
 		if (Engine.scene == "Start")
 			s += $"\nfont size {menu.skin.button.fontSize}\ndrawn: {string.Join("; ", GUI.drawn)}\nopened: {Application.url}";
-		else
+		else {
+			HingeJoint gun = turret.GunRigidbody.hingeJoint;
 			s += $"\n{hud.scoreText.text} | {hud.collectText.text}"
 				+ $"\nVelocity {tank.Velocity}, MotorForce {tank.MotorForce}, centre of mass {tank.Body.centerOfMass}"
-				+ $"\nturret target {turret.TurretRigidbody.hingeJoint.spring.targetPosition}, gun target {turret.GunRigidbody.hingeJoint.spring.targetPosition}"
-				+ $" within {turret.GunRigidbody.hingeJoint.limits.min}..{turret.GunRigidbody.hingeJoint.limits.max}"
+				+ $"\nturret target {turret.TurretRigidbody.hingeJoint.spring.targetPosition}, gun target {gun.spring.targetPosition}"
+				+ $" within {gun.limits.min}..{gun.limits.max}"
 				+ $"\nignored collider pairs {Physics.ignored.Count}";
+		}
 		return s + $"\nads loaded {AdmobAd.Instance().loaded}, shown {AdmobAd.Instance().shown}";
 	}
 

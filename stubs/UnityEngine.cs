@@ -178,7 +178,7 @@ namespace UnityEngine {
 	// The engine's frame loop. A scene is built by the host's code under its name; Load builds it, then
 	// calls Awake and OnEnable of each script, then Start. A frame calls Update, then OnGUI, then resumes
 	// the coroutines that wait for the end of the frame. Inactive objects are skipped. A LoadLevel takes
-	// effect as the next frame begins.
+	// effect after its frame, by the next frame at the latest.
 	public static class Engine {
 		public static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		public static string scene, next;
@@ -196,8 +196,13 @@ namespace UnityEngine {
 			Send("Start");
 		}
 
-		public static void Frame () {
+		// Between frames: the scene that a LoadLevel asked for.
+		public static void LoadNext () {
 			if (next != null) Load(next);
+		}
+
+		public static void Frame () {
+			LoadNext();
 			GUI.drawn.Clear();
 			Application.url = null;
 			Send("Update");
@@ -212,8 +217,8 @@ namespace UnityEngine {
 		}
 
 		static void Send (params string[] methods) {
-			foreach (GameObject o in objects.ToList())
-				foreach (MonoBehaviour script in o.components.OfType<MonoBehaviour>().ToList())
+			foreach (GameObject o in objects)
+				foreach (MonoBehaviour script in o.components.OfType<MonoBehaviour>())
 					foreach (string method in methods)
 						if (o.activeInHierarchy)
 							script.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(script, null);
