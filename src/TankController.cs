@@ -38,7 +38,7 @@ public class TankController : MonoBehaviour
     public List<Collider> WheelsCollider = new List<Collider>(0);
 
     // Inspector
-    private Vector3 _Center = Vector3.zero;
+    private Vector3? _Center = null;
     [SerializeField]
     private float maximumLiftAngle = 45.0f;
 
@@ -80,9 +80,9 @@ public class TankController : MonoBehaviour
         maximumLiftAngle = Mathf.Clamp(maximumLiftAngle, 1.0f, 60.0f);
 
         float sign = Vertical >= 0.0f ? 1.0f : -1.0f;
-        // The dot product is the sine of the pitch. The sign flips when reversing, so backing up a
-        // slope counts as climbing.
-        float tiltAngleDegrees = 57.295780f * Vector3.Dot(Body.transform.forward, Vector3.up) * sign;
+        // The dot product is the sine of the pitch, so its arcsine is the pitch. The sign flips when
+        // reversing, so backing up a slope counts as climbing.
+        float tiltAngleDegrees = 57.295780f * Mathf.Asin(Vector3.Dot(Body.transform.forward, Vector3.up)) * sign;
         // With a limit of 45 and a tilt of 22.5 this gives 0.5. A tilt at or past the limit gives
         // 0, and downhill gives 1.
         float increasing = Mathf.Clamp01((maximumLiftAngle - tiltAngleDegrees) / maximumLiftAngle);
@@ -101,7 +101,7 @@ public class TankController : MonoBehaviour
         if (_Center != Center.localPosition)
         {
             _Center = Center.localPosition;
-            // Centre of mass is recomputed only when Center moves locally.
+            // Centre of mass is set on the first frame, then recomputed only when Center moves locally.
             Body.centerOfMass = VectorOperator.localPosition(Body.transform, Center.position);
         }
 

@@ -115,6 +115,7 @@ namespace UnityEngine {
 		public static float Clamp (float value, float min, float max) => Math.Clamp(value, min, max);
 		public static float Clamp01 (float value) => Math.Clamp(value, 0f, 1f);
 		public static float Abs (float value) => Math.Abs(value);
+		public static float Asin (float value) => MathF.Asin(value);
 	}
 
 	// Linear, as AnimationCurve.Linear builds it: clamped at both ends.

@@ -75,14 +75,14 @@ public class JobTests {
 		Assert.Contains("MotorForce 2500", Program.Command("speed 500"));
 		Program.tank.transform.localPosition = new Vector3(3, 1, 2);
 		Program.Command("tilt 30");
-		Assert.Equal(500 * (45 - 57.29578f * 0.5f) / 45, Program.tank.Velocity, 3);
+		Assert.Equal(500 * (45 - 30) / 45f, Program.tank.Velocity, 3);
 		Assert.Contains("centre of mass (0.30, -0.50, 0.20)", Program.Command("center 0.3 -0.5 0.2"));
 	}
 
 	[Theory]
 	[InlineData(60, 1, 0)]
 	[InlineData(-10, 1, 200)]
-	[InlineData(-30, -1, 200 * (45 - 57.29578f * 0.5f) / 45)]
+	[InlineData(-30, -1, 200 * (45 - 30) / 45f)]
 	public void TiltScalesVelocityWhenClimbing (float tilt, float drive, float velocity) {
 		Play();
 		Program.Command("drive " + drive);
@@ -97,6 +97,15 @@ public class JobTests {
 		Play();
 		Program.Command(command);
 		Assert.Equal(velocity, Program.tank._Velocity);
+	}
+
+	[Fact]
+	public void CenterAtZeroStillSetsCentreOfMass () {
+		Program.Boot();
+		Engine.Load("DeserSceneTraining");
+		// The engine's own centre of mass, from the colliders, before the script sets it.
+		Program.tank.Body.centerOfMass = Vector3.up;
+		Assert.Contains("centre of mass (0.00, 0.00, 0.00)", Program.Command("wait 0.02"));
 	}
 
 	[Fact]
