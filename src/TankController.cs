@@ -82,7 +82,7 @@ public class TankController : MonoBehaviour
         float sign = Vertical >= 0.0f ? 1.0f : -1.0f;
         // The dot product is the sine of the pitch, so its arcsine is the pitch. The sign flips when
         // reversing, so backing up a slope counts as climbing.
-        float tiltAngleDegrees = 57.295780f * Mathf.Asin(Vector3.Dot(Body.transform.forward, Vector3.up)) * sign;
+        float tiltAngleDegrees = Mathf.Rad2Deg * Mathf.Asin(Vector3.Dot(Body.transform.forward, Vector3.up)) * sign;
         // With a limit of 45 and a tilt of 22.5 this gives 0.5. A tilt at or past the limit gives
         // 0, and downhill gives 1.
         float increasing = Mathf.Clamp01((maximumLiftAngle - tiltAngleDegrees) / maximumLiftAngle);

@@ -112,6 +112,7 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
+		public const float Rad2Deg = 57.29578f;
 		public static float Clamp (float value, float min, float max) => Math.Clamp(value, min, max);
 		public static float Clamp01 (float value) => Math.Clamp(value, 0f, 1f);
 		public static float Abs (float value) => Math.Abs(value);
