@@ -14,7 +14,7 @@ public class Mainmeu : MonoBehaviour {
 	}
 	    
 	public void OnGUI () {
-		if ((bool)skin) {
+		if (skin) {
 			GUI.skin = skin;
 			// Font size follows screen height: 1080 pixels gives 54.
 			skin.button.fontSize = Screen.height / 20;
