@@ -4,7 +4,7 @@ using Xunit;
 // The engine stand-in keeps its state in statics.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests {
+public class TankGameTests {
 	// Taps Start on the menu; the next frame is the first in play.
 	static string Play () {
 		Program.Boot();
